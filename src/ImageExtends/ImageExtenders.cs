@@ -14,14 +14,14 @@ namespace LibPlantsCatalog.ImageExtends
         /// Image ids are file names under this folder, relative to the process working directory,
         /// so the folder must exist there before saving or loading.
         /// </summary>
-        const string img_folder = @"images\";
+        const string img_folder = "images/";
 
         /// <summary>
         /// Save all images in file and return saved ids;
         /// </summary>
         /// <param name="images"></param>
         /// <returns></returns>
-        public static List<string> SaveImages(List<Image> images)
+        public static List<string> SaveImages(this List<Image> images)
         {
             // Returned ids are in the same order as the input images, one per image; an empty list
             // gives an empty result.
@@ -43,7 +43,7 @@ namespace LibPlantsCatalog.ImageExtends
         /// </summary>
         /// <param name="ids_list"></param>
         /// <returns></returns>
-        public static List<Image> GetImagesList(List<string> ids_list)
+        public static List<Image> GetImagesList(this List<string> ids_list)
         {
             var images = new List<Image>();
             Image img;

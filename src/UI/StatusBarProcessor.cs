@@ -6,11 +6,6 @@ namespace LibPlantsCatalog.UI
     /// <summary>
     /// Colours in ShowMessage: Error red, Warning yellow, Success green.
     /// </summary>
-    public enum MessageTypes
-    {
-        Warning, Error, Success
-    }
-
     public class StatusBarProcessor : ControlPlacement, IStatusBarProcessor
     {
         public StatusBarProcessor(DockStyle dock, int height, Form basic) : 
