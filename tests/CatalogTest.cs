@@ -13,8 +13,8 @@ using Xunit;
 namespace LibPlantsCatalog.Tests
 {
     /// <summary>
-    /// PlantsCatalog is one instance for the process and works on files of the current folder, so every test
-    /// runs in one folder of its own and starts on a new, empty catalogue.
+    /// PlantsCatalog is one instance for the process and works on files of the current folder, so the tests
+    /// run one after another in a folder of their own, each on a new, empty catalogue.
     /// </summary>
     public abstract class CatalogTest : IDisposable
     {
@@ -61,7 +61,7 @@ namespace LibPlantsCatalog.Tests
         {
             var prop = Catalog.ProperyFactory.CreateProperty(name, type, selections.ToList());
             Catalog.DatabaseProcessor.AddProperty(prop);
-            Catalog.DataReload(null);
+            Reload();
             return prop;
         }
 

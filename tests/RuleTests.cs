@@ -102,7 +102,7 @@ namespace LibPlantsCatalog.Tests
             Assert.Empty(All<ComboBox>(dialog).Last().Items);
 
             Assert.False(window.Changed);
-            Catalog.DataReload(null);
+            Reload();
             Assert.Empty(Catalog.ProperyFactory.Properties);
         }
 

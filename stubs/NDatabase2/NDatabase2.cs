@@ -96,7 +96,7 @@ namespace NDatabase2
 		public override ISerializationSurrogate GetSurrogate( Type type, StreamingContext context, out ISurrogateSelector selector )
 		{
 			selector = type.IsSerializable ? null : this;
-			return type.IsSerializable ? null : this as ISerializationSurrogate;
+			return type.IsSerializable ? null : this;
 		}
 
 		private static IEnumerable<FieldInfo> Fields( Type type )
