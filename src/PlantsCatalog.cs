@@ -1,6 +1,7 @@
 using LibPlantsCatalog.DatabaseLayer;
 using LibPlantsCatalog.StartupData;
 using System;
+using System.Linq;
 
 namespace LibPlantsCatalog
 {
@@ -60,9 +61,10 @@ namespace LibPlantsCatalog
         /// <param name="db_name"></param>
         public void Open(string db_name)
         {
-            // After loading, the remembered startup path is switched to the opened file.
+            // After loading, the remembered startup path is switched to the opened file and written.
             _database_processor.Load(db_name, out _plants_fact, out _prop_fact, true, 0, null);
             _serializeProcessor.Data = new StartupData.StartupData(db_name);
+            _serializeProcessor.Serialize();
         }
 
         /// <summary>
@@ -79,9 +81,11 @@ namespace LibPlantsCatalog
         /// <param name="db_name"></param>
         public void Save_as(string db_name)
         {
-            // Save-as also makes the new file the current database for later Save and ConfirmSave.
+            // Save-as also makes the new file the current database for later Save and ConfirmSave,
+            // and the remembered startup path.
             _database_processor.Save(db_name);
             _serializeProcessor.Data = new StartupData.StartupData(db_name);
+            _serializeProcessor.Serialize();
         }
 
         #region singleton_instance
@@ -121,8 +125,8 @@ namespace LibPlantsCatalog
         }
 
         /// <summary>
-        /// Compares only file lengths with tmp_database.pdb. Changes that keep the size equal read
-        /// as "no changes", and a missing file makes FileInfo.Length throw.
+        /// Compares the bytes of the catalogue with tmp_database.pdb. Without a working copy there is
+        /// nothing unsaved; without the catalogue file the working copy is unsaved.
         /// </summary>
         public bool ConfirmSave
         {
@@ -130,7 +134,8 @@ namespace LibPlantsCatalog
             {
                 System.IO.FileInfo file1 = new System.IO.FileInfo(_serializeProcessor.Data.Database_path);
                 System.IO.FileInfo file2 = new System.IO.FileInfo("tmp_database.pdb");
-                return (file1.Length == file2.Length) ? false : true;
+                if (!file2.Exists) { return false; }
+                return !file1.Exists || !System.IO.File.ReadAllBytes(file1.FullName).SequenceEqual(System.IO.File.ReadAllBytes(file2.FullName));
             }
         }
 

@@ -110,6 +110,18 @@ namespace LibPlantsCatalog.Tests
             var planted = AddProperty("Planted", DataTypes.Date);
             Form form = Start();
             var statuses = new List<string>();
+            var gallery = new PictureBoxListProcessor(0, 0, 100, 100, Shown(new Form()));
+            File.WriteAllText("broken.png", "not a picture");
+            WhenShown(f => f.Text == "Open", open =>
+            {
+                Find<ComboBox>(open, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = Path.GetFullPath("broken.png");
+                Button(open, "Open").PerformClick();
+            });
+            var told = Answer(DialogResult.OK);
+            Click(gallery.ImageBoxes.Single().UIElement);
+            Assert.Equal("Picture", told());
+            Assert.Null(gallery.ImageBoxes.Single().Image);
+
             InDialog("Create item", dialog =>
             {
                 All<PictureBox>(dialog).First().Image = Drawn(30, 20);
@@ -191,6 +203,17 @@ namespace LibPlantsCatalog.Tests
             Assert.Equal("Item removed.", Status(form));
             Assert.Equal(new object[] { 2 }, Column(grid, "Height"));
             Assert.Single(Reload());
+
+            for (int i = 3; i < 8; i++)
+            {
+                AddItem(p => p.GetValue<int>(height).Value = i);
+            }
+            Button(form, "Clear Filter").PerformClick();
+            Button(form, ">|").PerformClick();
+            Answer(DialogResult.Yes);
+            ClickCell(grid, "Remove", 0);
+            Assert.Equal("1/1", Paging(form).Text);
+            Assert.Equal(new object[] { 2, 3, 4, 5, 6 }, Column(grid, "Height"));
         }
 
         [Fact]
@@ -280,10 +303,15 @@ namespace LibPlantsCatalog.Tests
             Assert.Equal("Data saved.", Status(form));
             Assert.Equal(File.ReadAllBytes("tmp_database.pdb"), File.ReadAllBytes("start.pdb"));
             Assert.False(Catalog.ConfirmSave);
+            var item = Reload().Single();
+            item.GetValue<int>(height).Value = 5;
+            Catalog.DatabaseProcessor.EditItem(item);
+            Assert.True(Catalog.ConfirmSave);
 
             AddItem(p => p.GetValue<int>(height).Value = 4);
             Catalog.Save_as("other.pdb");
             Assert.Equal("other.pdb", Catalog.DatabasePath);
+            Assert.Equal("other.pdb", new StartupData.SerializeProcessor().Data.Database_path);
             Assert.False(Catalog.ConfirmSave);
 
             AddItem();
@@ -295,7 +323,9 @@ namespace LibPlantsCatalog.Tests
             Catalog.Open("start.pdb");
             Assert.Equal(new[] { 3 }, Reload().Select(p => p.GetValue<int>(height).Value));
             Catalog.Open("other.pdb");
-            Assert.Equal(new[] { 3, 4 }, Reload().Select(p => p.GetValue<int>(height).Value));
+            Assert.Equal(new[] { 5, 4 }, Reload().Select(p => p.GetValue<int>(height).Value));
+            File.Delete("tmp_database.pdb");
+            Assert.False(Catalog.ConfirmSave);
         }
 
         [Fact]

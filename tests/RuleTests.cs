@@ -248,6 +248,7 @@ namespace LibPlantsCatalog.Tests
             Assert.Same(fits, ImageExtenders.ResizeImage(200, 200, fits));
             Assert.Equal(new Size(400, 300), ImageExtenders.ResizeImage(400, 400, Drawn(800, 600)).Size);
             Assert.Equal(new Size(50, 200), ImageExtenders.ResizeImage(200, 200, Drawn(100, 400)).Size);
+            Assert.Equal(new Size(150, 100), ImageExtenders.ResizeImage(400, 100, Drawn(300, 200)).Size);
 
             var cropped = (Bitmap)ImageExtenders.CropImage(Drawn(40, 20), 10, 100);
             Assert.Equal(new Size(40, 10), cropped.Size);

@@ -225,10 +225,9 @@ namespace LibPlantsCatalog.ImageExtends
                 Image.RotateFlip(RotateFlipType.Rotate180FlipX);
 
                 float ratio = 0;
-                // Only the longer side is clamped to its maximum, so the other side can still
-                // exceed its limit. For example, 400x100 with max 200x50 gives 200x50, but 100x400
-                // with max 50x200 gives 50x200.
-                if (origWidth > origHeight)
+                // The side that is longer relative to its maximum is clamped, so the other side
+                // fits too. For example, 300x200 with max 400x100 gives 150x100.
+                if ((float)origWidth / origHeight > (float)maxWidth / maxHeight)
                 {
                     ratio = (float)origWidth / (float)origHeight;
                     origWidth = maxWidth;

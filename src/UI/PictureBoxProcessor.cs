@@ -54,6 +54,7 @@ namespace LibPlantsCatalog.UI
         /// </summary>
         private void RemoveClick(object sender, EventArgs e)
         {
+            (UIElement as PictureBox).Image?.Dispose();
             (UIElement as PictureBox).Image = null;
             ((sender as Control)).Visible = false;
             if(removed_event != null)
@@ -77,7 +78,19 @@ namespace LibPlantsCatalog.UI
                     bool is_null = (sender as PictureBox).Image == null;
 
                     string img = openFileDialog.FileName;
-                    var picture = Image.FromFile(img);
+                    Image picture;
+                    try
+                    {
+                        picture = Image.FromFile(img);
+                    }
+                    catch (Exception)
+                    {
+                        // A file that is no picture leaves the box as it was.
+                        MessageBox.Show($"{img} is not a picture that can be shown.", "Picture");
+                        return;
+                    }
+                    // The replaced picture is disposed, which closes its file.
+                    (sender as PictureBox).Image?.Dispose();
                     (sender as PictureBox).Image = picture;
                     _btn_remove.UIElement.Visible = true;
 

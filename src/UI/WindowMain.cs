@@ -432,6 +432,13 @@ namespace LibPlantsCatalog.UI
 
                                 PlantsCatalog.Instance.DatabaseProcessor.DeleteItem(plant);
 
+                                // Removing the only item of a page after the first goes back a page,
+                                // since that page is gone.
+                                if (PlantsCatalog.Instance.PlantsFactory.Plants.Count == 1 && PlantsCatalog.Instance.PageIndex > 0)
+                                {
+                                    PlantsCatalog.Instance.PageIndex--;
+                                }
+
                                 RefreshGrid(false, false);
 
                                 this._status_bar.ShowMessage("Item removed.", MessageTypes.Success);
