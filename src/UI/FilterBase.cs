@@ -67,11 +67,13 @@ namespace LibPlantsCatalog.UI
                 // references to this object.
                 _btn_apply.UIElement.Click -= ApplyFilterCallback;
                 _base.Controls.Remove(_btn_apply.UIElement);
+                _btn_apply.Dispose();
             }
             if (_btn_clear != null)
             {
                 _btn_clear.UIElement.Click -= ClearFilterCallback;
                 _base.Controls.Remove(_btn_clear.UIElement);
+                _btn_clear.Dispose();
             }
             _filter_items.Clear();
         }

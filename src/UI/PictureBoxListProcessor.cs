@@ -70,6 +70,7 @@ namespace LibPlantsCatalog.UI
                 int left = picbox.UIElement.Left;
                 _basic.Controls.Remove(picbox.UIElement);
                 _image_boxes.Remove(picbox);
+                picbox.Dispose();
 
                 // Boxes right of the removed one shift left by one slot (width plus 10) to close
                 // the gap.

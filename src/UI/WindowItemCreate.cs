@@ -27,13 +27,13 @@ namespace LibPlantsCatalog.UI
 
         /// <summary>
         /// Reassigned for every property, so only the last label is held here and disposed in
-        /// Dispose; the others stay on the panel.
+        /// Dispose; the others stay on the panel. Null when the catalogue has no properties.
         /// </summary>
         private StaticLabelProcessor _lbl;
 
         public void Dispose()
         {
-            _lbl.Dispose();
+            _lbl?.Dispose();
             _lbl = null;
 
             (_btn_create.UIElement as Button).Click -= property_create_callback;

@@ -134,6 +134,15 @@ namespace LibPlantsCatalog.UI
 				{
 					throw new Exception("Item is not specified..");
 				}
+				// Every digit is checked before any value is set, so a bad one leaves the item as it
+				// was.
+				foreach(var digit in _controls.Where(c => c.Value.Type == DataTypes.Digit))
+				{
+					if(!int.TryParse(digit.Key.UIElement.Text, out _))
+					{
+						throw new Exception($"Please type in digit value in property named {digit.Value.Name}");
+					}
+				}
 				foreach(var currect_item in _controls)
 				{
 					switch(currect_item.Value.Type)
@@ -153,9 +162,7 @@ namespace LibPlantsCatalog.UI
 						case DataTypes.Digit:
 							var tb = currect_item.Key.UIElement as TextBox;
 							int res = 0;
-							// Bad numeric text stops the whole save; properties handled earlier in
-							// the loop are already set on the item in memory but are not sent to
-							// the database.
+							// Bad numeric text was refused above, before any value was set.
 							if(!int.TryParse(tb.Text, out res))
 							{
 								throw new Exception($"Please type in digit value in property named {currect_item.Value.Name}");
