@@ -111,10 +111,10 @@ namespace LibPlantsCatalog.Tests
             Form form = Start();
             var statuses = new List<string>();
             var gallery = new PictureBoxListProcessor(0, 0, 100, 100, Shown(new Form()));
-            File.WriteAllText("broken.png", "not a picture");
+            File.WriteAllText("notes.txt", "not a picture");
             WhenShown(f => f.Text == "Open", open =>
             {
-                Find<ComboBox>(open, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = Path.GetFullPath("broken.png");
+                Find<ComboBox>(open, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = Path.GetFullPath("notes.txt");
                 Button(open, "Open").PerformClick();
             });
             var told = Answer(DialogResult.OK);
