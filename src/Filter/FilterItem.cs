@@ -311,11 +311,7 @@ namespace LibPlantsCatalog.Filter
 
 							foreach ( var item in containings )
 							{
-								// The value is copied into a local inside the loop so each lambda
-								// holds its own string.
-								string text1 = item;
-
-								final = final.AndAlso( p => p.GetValue<List<string>>( this._id ).Value.Contains( text1 )  );
+								final = final.AndAlso( p => p.GetValue<List<string>>( this._id ).Value.Contains( item )  );
 							}
 						}
 

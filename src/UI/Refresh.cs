@@ -3,5 +3,5 @@ namespace LibPlantsCatalog.UI
 	/// <summary>
 	/// Обновляем все, начиная с текущей страницы и конца.
 	/// </summary>
-	public delegate void Refresh (bool some_var, bool some_var1);
+	public delegate void Refresh (bool filter_refresh, bool index_refresh);
 }
