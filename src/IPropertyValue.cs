@@ -12,6 +12,6 @@ namespace LibPlantsCatalog
 	/// </summary>
 	public interface IPropertyValue<T>: IPropertyValue
 	{
-		new T Value { get; set; }
+		T Value { get; set; }
 	}
 }

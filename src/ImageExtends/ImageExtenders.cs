@@ -96,8 +96,7 @@ namespace LibPlantsCatalog.ImageExtends
             // The stream is left open because Image.FromStream needs it for the lifetime of the
             // returned image.
             MemoryStream ms = new MemoryStream(byteArrayIn);
-            Image returnImage = Image.FromStream(ms);
-            return returnImage;
+            return Image.FromStream(ms);
         }
 
         /// <summary>
@@ -130,7 +129,6 @@ namespace LibPlantsCatalog.ImageExtends
         /// </summary>
         public static Image CropImage(Image Image, int Height, int Width, int StartAtX, int StartAtY)
         {
-            Image RVal = null;
             MemoryStream ms = null;
             try
             {
@@ -164,9 +162,7 @@ namespace LibPlantsCatalog.ImageExtends
                 NewImage.Dispose();
                 NewG.Dispose();
 
-                RVal = Image.FromStream(ms);
-
-                return RVal;
+                return Image.FromStream(ms);
             }
             catch (Exception ex)
             {
@@ -189,21 +185,16 @@ namespace LibPlantsCatalog.ImageExtends
             // before cropping.
             if (Width > Height)
             {
-                Image resizedbitmaporig = ResizeImage(Width, Width, Image);
-
-                origImage = resizedbitmaporig;
+                origImage = ResizeImage(Width, Width, Image);
             }
             else
             {
-                Image resizedbitmaporig = ResizeImage(Height, Height, Image);
-
-                origImage = resizedbitmaporig;
+                origImage = ResizeImage(Height, Height, Image);
             }
 
             // CropImage disposes origImage, which may be the caller's Image when no resize took
             // place.
-            Image resizedbitmapafter = CropImage(origImage, Height, Width);
-            return resizedbitmapafter; ;
+            return CropImage(origImage, Height, Width);
         }
 
         /// <summary>
@@ -229,17 +220,17 @@ namespace LibPlantsCatalog.ImageExtends
                 // fits too. For example, 300x200 with max 400x100 gives 150x100.
                 if ((float)origWidth / origHeight > (float)maxWidth / maxHeight)
                 {
-                    ratio = (float)origWidth / (float)origHeight;
+                    ratio = (float)origWidth / origHeight;
                     origWidth = maxWidth;
                     // For example, 800x600 with maxWidth 400 gives a ratio of about 1.333 and a
                     // height of 300.
-                    origHeight = Convert.ToInt32(Math.Round((double)(origWidth / ratio)));
+                    origHeight = Convert.ToInt32(Math.Round(origWidth / ratio));
                 }
                 else
                 {
-                    ratio = (float)origHeight / (float)origWidth;
+                    ratio = (float)origHeight / origWidth;
                     origHeight = maxHeight;
-                    origWidth = Convert.ToInt32(Math.Round((double)(origHeight / ratio)));
+                    origWidth = Convert.ToInt32(Math.Round(origHeight / ratio));
                 }
                 return Image.GetThumbnailImage(origWidth, origHeight, null, System.IntPtr.Zero);
             }

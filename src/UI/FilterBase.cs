@@ -207,7 +207,7 @@ namespace LibPlantsCatalog.UI
                 expr.Remove(expr.FirstOrDefault());
                 foreach (var e in expr)
                 {
-                    where_cond = ((where_cond).AndAlso(e));
+                    where_cond = where_cond.AndAlso(e);
                 }
             }
             return where_cond;

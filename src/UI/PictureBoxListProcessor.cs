@@ -48,7 +48,7 @@ namespace LibPlantsCatalog.UI
         {
             // New box goes 10 pixels right of the last one, e.g. last at Left 10 with Width 100
             // gives Left 120.
-            var last = _image_boxes.Last() as ControlPlacement;
+            var last = _image_boxes.Last();
 
             var new_box = new PictureBoxProcessor(last.UIElement.Left + last.UIElement.Width + 10, last.UIElement.Top,
                 last.UIElement.Height, last.UIElement.Width, _basic);

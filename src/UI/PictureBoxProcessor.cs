@@ -56,7 +56,7 @@ namespace LibPlantsCatalog.UI
         {
             (UIElement as PictureBox).Image?.Dispose();
             (UIElement as PictureBox).Image = null;
-            ((sender as Control)).Visible = false;
+            (sender as Control).Visible = false;
             if(removed_event != null)
             {
                 removed_event(this, EventArgs.Empty);
@@ -100,7 +100,7 @@ namespace LibPlantsCatalog.UI
             }
         }
 
-        public new Image Image => (UIElement as PictureBox).Image;
+        public Image Image => (UIElement as PictureBox).Image;
 
         /// <summary>
         /// Moves the box and its button left by one slot; margin must match the spacing used when

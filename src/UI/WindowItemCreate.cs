@@ -167,7 +167,7 @@ namespace LibPlantsCatalog.UI
                 PlantsCatalog.Instance.DatabaseProcessor.AddItem(new_item);
                 Changed = true;
 
-                ((((sender as Control).Parent as Panel).Parent as Form)).Close();
+                (((sender as Control).Parent as Panel).Parent as Form).Close();
             }
             catch (Exception err)
             {

@@ -89,7 +89,7 @@ namespace LibPlantsCatalog.UI
 						break;
 					case DataTypes.Picture:
 						var picturebox = new PictureBoxListProcessor(10, offset, 100, 100, _panel.UIElement);
-						(picturebox as IPictureBoxListProcessor).SetStartupImages(item.GetValue<List<string>>(prop).Value.GetImagesList());
+						picturebox.SetStartupImages(item.GetValue<List<string>>(prop).Value.GetImagesList());
 						main_control = picturebox;
 						// Picture controls are 100 high, so the cursor moves down by that extra
 						// height.
@@ -97,10 +97,10 @@ namespace LibPlantsCatalog.UI
 						break;
 					case DataTypes.List:
 						var list = new ListItemCreateProcessor(10, offset, 0, 0, _panel.UIElement, (prop as IPropertyDynamicList).Selections);
-						(list as IListItemCreateProcessor).SetStartupSelects(item.GetValue<List<string>>(prop).Value);
+						list.SetStartupSelects(item.GetValue<List<string>>(prop).Value);
 						// List controls size themselves, so their reported height is added instead
 						// of a fixed value.
-						offset = offset + (list as IListItemCreateProcessor).Height;
+						offset = offset + list.Height;
 						main_control = list;
 						break;
 
