@@ -133,7 +133,7 @@ namespace LibPlantsCatalog
             get
             {
                 System.IO.FileInfo file1 = new System.IO.FileInfo(_serializeProcessor.Data.Database_path);
-                System.IO.FileInfo file2 = new System.IO.FileInfo("tmp_database.pdb");
+                System.IO.FileInfo file2 = new System.IO.FileInfo(DatabaseConsts.temporary_database);
                 if (!file2.Exists) { return false; }
                 return !file1.Exists || !System.IO.File.ReadAllBytes(file1.FullName).SequenceEqual(System.IO.File.ReadAllBytes(file2.FullName));
             }

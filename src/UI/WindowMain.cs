@@ -1,4 +1,5 @@
 using LibPlantsCatalog;
+using LibPlantsCatalog.DatabaseLayer;
 using LibPlantsCatalog.ImageExtends;
 using System;
 using System.Collections.Generic;
@@ -355,9 +356,9 @@ namespace LibPlantsCatalog.UI
             if (_filterBase.ValidateFilter())
             {
                 int count = PlantsCatalog.Instance.DatabaseProcessor.GetItemsCount();           
-                // The page size is fixed at 5 items, as in RefreshPaging. For example, 11 items
+                // The page size is display_per_page, as in RefreshPaging. For example, 11 items
                 // give ceil(11/5) = 3 pages. With 0 items maxpage is 0, and PageIndex becomes -1.
-                int maxpage = (int)Math.Ceiling(count / (double)5);
+                int maxpage = (int)Math.Ceiling(count / (double)DatabaseConsts.display_per_page);
 
                 PlantsCatalog.Instance.PageIndex = maxpage - 1;
 
@@ -583,7 +584,7 @@ namespace LibPlantsCatalog.UI
         {
             int count = PlantsCatalog.Instance.DatabaseProcessor.GetItemsCount();            
             // The label shows a 1-based page. For example, PageIndex 2 of 11 items reads "3/3".
-            int maxpage = (int)Math.Ceiling(count / (double)5);
+            int maxpage = (int)Math.Ceiling(count / (double)DatabaseConsts.display_per_page);
             ((Label)_lbl_status.UIElement).Text = string.Format("{0}/{1}", (PlantsCatalog.Instance.PageIndex + 1).ToString(), maxpage.ToString());
 
             _btn_beg.UIElement.Enabled = true;
