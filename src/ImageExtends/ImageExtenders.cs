@@ -178,8 +178,6 @@ namespace LibPlantsCatalog.ImageExtends
         /// </summary>
         public static Image HardResizeImage(int Width, int Height, Image Image)
         {
-            int originalW = Image.Width;
-            int originalH = Image.Height;
             Image origImage = null;
             // Choosing the larger side means the scaled image covers the target in that direction
             // before cropping.
