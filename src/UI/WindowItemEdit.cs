@@ -161,13 +161,8 @@ namespace LibPlantsCatalog.UI
 							break;
 						case DataTypes.Digit:
 							var tb = currect_item.Key.UIElement as TextBox;
-							int res = 0;
 							// Bad numeric text was refused above, before any value was set.
-							if(!int.TryParse(tb.Text, out res))
-							{
-								throw new Exception($"Please type in digit value in property named {currect_item.Value.Name}");
-							}
-							item.GetValue<int>(currect_item.Value).Value = res;
+							item.GetValue<int>(currect_item.Value).Value = int.Parse(tb.Text);
 							break;
 
 						case DataTypes.String:
